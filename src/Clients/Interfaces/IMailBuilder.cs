@@ -12,7 +12,11 @@ namespace Elmevex.Apps.Framework.Core.Clients.Interfaces
 
         IMailBuilder AddDestinataire(string destinataire);
 
+        IMailBuilder AddCc(string address);
+
         IMailBuilder Object(string @object);
+
+        IMailBuilder AddAttachement(string fileName);
 
         IMailBuilder AddAttachement(string fileName, byte[] bytes);
 

@@ -33,12 +33,12 @@ namespace Elmevex.Apps.Framework.Core.Tests
             public bool EnableSsl => false;
         }
 
-        private ISmtpClient Resolve(Action<IServiceCollection> register)
+        private ISmtpClient Resolve(Action<IServiceCollection> register, bool withPort = true)
         {
             IConfiguration configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
             {
                 { "SmtpConfiguration:Host", "127.0.0.1" },
-                { "SmtpConfiguration:Port", _server.Configuration.Port.ToString() }
+                { "SmtpConfiguration:Port", withPort ? _server.Configuration.Port.ToString() : null }
             }).Build();
             ServiceCollection services = new ServiceCollection();
             services.AddLogging();
@@ -66,6 +66,7 @@ namespace Elmevex.Apps.Framework.Core.Tests
                 .AddAttachement("data.bin", new byte[] { 1, 2, 3 })
                 .AddAttachement(path)
                 .Send();
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
             File.Delete(path);
 
             MimeMessage message = Received();
@@ -87,8 +88,12 @@ namespace Elmevex.Apps.Framework.Core.Tests
         [Fact]
         public async Task SendsAsyncThroughOwnConfiguration()
         {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            File.WriteAllText(path, "from a file");
             await Resolve(s => s.RegisteSmtpClient<ServerSmtpConfiguration>()).Create()
-                .From("sender@example.com").AddDestinataire("to@example.com").Object("Async").Body("plain").SendAsync();
+                .From("sender@example.com").AddDestinataire("to@example.com").Object("Async").Body("plain").AddAttachement(path).SendAsync();
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            File.Delete(path);
 
             MimeMessage message = Received();
             Assert.Equal("to@example.com", message.To.Mailboxes.Single().Address);
@@ -104,6 +109,12 @@ namespace Elmevex.Apps.Framework.Core.Tests
             Assert.Throws<FormatException>(() => builder.AddDestinataire("ok@example.com,bad@"));
             Assert.Throws<FormatException>(() => builder.AddCc("bad"));
             Assert.Throws<FileNotFoundException>(() => builder.AddAttachement(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".none")));
+        }
+
+        [Fact]
+        public void CreatesWithoutPortKey()
+        {
+            Assert.NotNull(Resolve(s => s.RegisterDefaultSmtpClient(), false).Create());
         }
     }
 }

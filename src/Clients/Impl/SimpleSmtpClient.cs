@@ -26,7 +26,10 @@ namespace Elmevex.Apps.Framework.Core.Clients.Impl
         {
             var client = new SmtpClient();
             client.Host = Configuration.Host;
-            client.Port = Configuration.Port;
+            // When no port is configured (0), the SmtpClient default is kept.
+            if (Configuration.Port != 0) {
+                client.Port = Configuration.Port;
+            }
             client.EnableSsl = Configuration.EnableSsl;
             // When no timeout is configured, the SmtpClient default is kept.
             if (Configuration.Timeout.HasValue) {
@@ -111,14 +114,23 @@ namespace Elmevex.Apps.Framework.Core.Clients.Impl
             return this;
         }
 
+        // Sending releases the client's connections and the message's attachment streams.
         public void Send()
         {
-            _client.Send(_message);
+            using (_client)
+            using (_message)
+            {
+                _client.Send(_message);
+            }
         }
 
         public async Task SendAsync()
         {
-            await _client.SendMailAsync(_message);
+            using (_client)
+            using (_message)
+            {
+                await _client.SendMailAsync(_message);
+            }
         }
     }
 }
